@@ -1,0 +1,84 @@
+using UnityEngine;
+
+public class Kill : MonoBehaviour {
+	public float Speed = 10;
+	
+	public GameObject Score;
+	
+	private bool Hit;
+	
+	public Rigidbody[] rig;
+
+    public TestText t;
+    public CanvasScore CanvasText;    
+	
+	void Start () {
+        // The scene must hold objects named Score2 and ScoreUI or this throws.
+        t = GameObject.Find("Score2").GetComponent<TestText>();
+        CanvasText = GameObject.Find("ScoreUI").GetComponent<CanvasScore>();
+        rig = gameObject.GetComponentsInChildren<Rigidbody>();	
+		// Ragdoll parts stay kinematic with colliders off until death so the animation drives the
+		// body.
+		foreach(Rigidbody r in rig) {
+			r.isKinematic = true;
+			r.useGravity = false;
+			r.gameObject.GetComponent<Collider>().enabled = false;
+		}
+		
+		gameObject.GetComponent<Animation>().enabled = true;
+    }
+
+	void Die()  {
+		foreach(Rigidbody r in rig) {
+			r.isKinematic = false;
+			r.useGravity = true;
+			r.gameObject.GetComponent<Collider>().enabled = true;
+			// Each limb is pushed backward so the body falls away from the shot.
+			r.AddForce(transform.forward *-2000);
+		}
+		gameObject.GetComponent<Animation>().enabled = false;
+		
+		Hit = true;
+		
+		Destroy(transform.gameObject, 2);
+	}
+
+	void Update () {
+		
+		Vector3 Move = transform.position;
+		
+		// Targets past z 110 leave the play area and are removed even after death.
+		if(Move.z > 110) Destroy(transform.gameObject);
+		if(Hit) return;
+		
+		Move += transform.forward * Speed * Time.deltaTime;
+		
+		transform.position = Move;
+		
+    }
+
+
+	void OnCollisionEnter(Collision _col) {
+		
+		// The root collider is turned off first so one target scores only once.
+		GetComponent<Collider>().enabled = false;
+		Die();
+		// Man adds a kill and Archu removes one, on all three score displays.
+		if(transform.tag == "Man") {
+			Score.SendMessage("Plus");
+            t.Plus();
+            CanvasText.Plus();
+		}
+		if(transform.tag == "Archu") {
+			Score.SendMessage("Minus");
+            t.Minus();
+            CanvasText.Minus();
+		}
+	}
+	
+	void OnTriggerEnter(Collider _col) {
+		// Score starts unset and is filled by passing through the Score trigger; a hit before that
+		// leaves it null.
+		if(_col.gameObject.tag == "Score") Score = _col.gameObject;
+	}
+}
