@@ -9,12 +9,12 @@ public class Kill : MonoBehaviour {
 	
 	public Rigidbody[] rig;
 
-    public TestText t;
+    public CanvasScore t;
     public CanvasScore CanvasText;    
 	
 	void Start () {
         // The scene must hold objects named Score2 and ScoreUI or this throws.
-        t = GameObject.Find("Score2").GetComponent<TestText>();
+        t = GameObject.Find("Score2").GetComponent<CanvasScore>();
         CanvasText = GameObject.Find("ScoreUI").GetComponent<CanvasScore>();
         rig = gameObject.GetComponentsInChildren<Rigidbody>();	
 		// Ragdoll parts stay kinematic with colliders off until death so the animation drives the
