@@ -88,7 +88,7 @@ namespace UnityEngine {
 				methods[key] = m = key.Item1.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null || !c) return;
 			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
+			catch (TargetInvocationException e) { Console.Error.WriteLine($"{e.InnerException.GetType().Name} in {key.Item1}.{name}: {e.InnerException.Message}"); }
 		}
 	}
 

@@ -47,8 +47,9 @@ namespace UnityEngine {
 		static IEnumerable<T> Live<T>() where T : Component =>
 			Engine.objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
 
-		// The nearest enabled collider whose box the ray enters within maxDistance.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0) {
+		// The nearest enabled collider whose box the ray enters within maxDistance; by default on
+		// every layer but 2, Ignore Raycast.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~4) {
 			hitInfo = default;
 			var d = direction.normalized;
 			foreach (var c in Live<Collider>()) {
@@ -73,7 +74,8 @@ namespace UnityEngine {
 		}
 
 		// Moves the rigidbodies, then sends OnTriggerEnter or OnCollisionEnter to both objects of
-		// each pair of colliders that begins to overlap, where one of them has a rigidbody.
+		// each pair of colliders that begins to overlap, where one of them has a rigidbody; a
+		// trigger among them makes it OnTriggerEnter.
 		internal static void Step(float dt) {
 			foreach (var r in Live<Rigidbody>().ToList()) {
 				if (r.isKinematic) continue;
@@ -85,20 +87,21 @@ namespace UnityEngine {
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++) {
 					Collider a = cols[i], b = cols[j];
-					var ra = a.Body();
-					if (ra == b.Body() || !Enumerable.Range(0, 3).All(k => a.Min[k] <= b.Max[k] && b.Min[k] <= a.Max[k])) continue;
+					if (a.Body() == b.Body() || !Enumerable.Range(0, 3).All(k => a.Min[k] <= b.Max[k] && b.Min[k] <= a.Max[k])) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					if (a.isTrigger || b.isTrigger) {
-						a.gameObject.SendMessage("OnTriggerEnter", b);
-						b.gameObject.SendMessage("OnTriggerEnter", a);
-					}
-					else {
-						a.gameObject.SendMessage("OnCollisionEnter", new Collision());
-						b.gameObject.SendMessage("OnCollisionEnter", new Collision());
-					}
+					bool trigger = a.isTrigger || b.isTrigger;
+					Send(a, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)b : new Collision());
+					Send(b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)a : new Collision());
 				}
 			touching = now;
+		}
+
+		// To the collider's object and to its rigidbody's, where that is another.
+		static void Send(Collider c, string message, object value) {
+			c.gameObject.SendMessage(message, value);
+			var r = c.Body();
+			if (r && r.gameObject != c.gameObject) r.gameObject.SendMessage(message, value);
 		}
 	}
 }

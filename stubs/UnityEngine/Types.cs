@@ -33,6 +33,11 @@ namespace UnityEngine {
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
+			var d = target - current;
+			return d.magnitude <= maxDistanceDelta ? target : current + d.normalized * maxDistanceDelta;
+		}
+
 		internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
 		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
