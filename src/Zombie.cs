@@ -37,9 +37,9 @@ public class Zombie : MonoBehaviour {
 		}
 	}
 
-	public void GetHit(float damage) {
+	public void GetHit(float _damage) {
 		onHit = true;
-		hp -= damage;
+		hp -= _damage;
 		hpBar.fillAmount = hp / 100f;
 		if(hp <= 0) Die();
 	}

@@ -222,7 +222,7 @@ namespace UnityEngine {
 		internal bool awoken, onEnabled, started;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
+		public string tag => go.tag;
 		public override string name { get => go.name; set => go.name = value; }
 		public T GetComponent<T>() => go.GetComponent<T>();
 	}
