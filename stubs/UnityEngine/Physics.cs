@@ -54,18 +54,19 @@ namespace UnityEngine {
 			var d = direction.normalized;
 			foreach (var c in Live<Collider>()) {
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				Vector3 min = c.Min, max = c.Max;
 				float enter = 0, exit = maxDistance;
 				for (int i = 0; i < 3 && enter <= exit; i++) {
 					if (Math.Abs(d[i]) < 1e-6f) {
-						if (origin[i] < c.Min[i] || origin[i] > c.Max[i]) enter = float.MaxValue;
+						if (origin[i] < min[i] || origin[i] > max[i]) enter = float.MaxValue;
 						continue;
 					}
-					float a = (c.Min[i] - origin[i]) / d[i], b = (c.Max[i] - origin[i]) / d[i];
+					float a = (min[i] - origin[i]) / d[i], b = (max[i] - origin[i]) / d[i];
 					enter = Math.Max(enter, Math.Min(a, b));
 					exit = Math.Min(exit, Math.Max(a, b));
 				}
 				// A ray that starts inside a box doesn't enter it.
-				bool inside = Enumerable.Range(0, 3).All(i => origin[i] > c.Min[i] && origin[i] < c.Max[i]);
+				bool inside = Enumerable.Range(0, 3).All(i => origin[i] > min[i] && origin[i] < max[i]);
 				if (enter > exit || inside) continue;
 				hitInfo = new RaycastHit { collider = c, point = origin + d * enter };
 				maxDistance = enter;
@@ -82,12 +83,14 @@ namespace UnityEngine {
 				if (r.useGravity) r.velocity += Vector3.down * 9.81f * dt;
 				r.transform.position += r.velocity * dt;
 			}
-			var cols = Live<Collider>().Where(c => c.enabled).ToArray();
+			// Each box and rigidbody is found once a step, not once a pair.
+			var cols = Live<Collider>().Where(c => c.enabled).Select(c => (c, min: c.Min, max: c.Max, body: c.Body())).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++) {
-					Collider a = cols[i], b = cols[j];
-					if (a.Body() == b.Body() || !Enumerable.Range(0, 3).All(k => a.Min[k] <= b.Max[k] && b.Min[k] <= a.Max[k])) continue;
+					var (a, aMin, aMax, aBody) = cols[i];
+					var (b, bMin, bMax, bBody) = cols[j];
+					if (aBody == bBody || !Enumerable.Range(0, 3).All(k => aMin[k] <= bMax[k] && bMin[k] <= aMax[k])) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
