@@ -62,9 +62,8 @@ public static class Scenes {
 		for (int i = 0; i < 3; i++) ani[i] = Make(guns[i], 0, 0, 0, hand.transform).AddComponent<Animator>();
 		gun = hand.AddComponent<Gun>();
 		var bulletCase = hand.AddComponent<BulletCase>();
-		bulletCase.Bullet = Engine.Prefab(Box(Make("Case Bullet"), "Untagged", Vector3.zero, V(0.2f, 0.2f, 1)));
-		Body(bulletCase.Bullet, false).mass = 0.05f;
-		bulletCase.Bullet.layer = LayerMask.NameToLayer("Ignore Raycast");
+		bulletCase.Bullet = Bullet("Case Bullet", "Untagged", V(0.2f, 0.2f, 1), false);
+		bulletCase.Bullet.GetComponent<Rigidbody>().mass = 0.05f;
 		bulletCase.Bullet.AddComponent<Shot>();
 		var effect = hand.AddComponent<FireEffect>();
 		effect.Effect = Engine.Prefab(Make("Muzzle Flash"));
@@ -80,9 +79,7 @@ public static class Scenes {
 		hero.HP = 100;
 		hero.gameTime = 60;
 		hero.end = ending;
-		gun.Bullet = Engine.Prefab(Box(Make("Shell"), "Bullet", Vector3.zero, V(0.5f, 0.5f, 2), true));
-		Body(gun.Bullet, false);
-		gun.Bullet.layer = LayerMask.NameToLayer("Ignore Raycast");
+		gun.Bullet = Bullet("Shell", "Bullet", V(0.5f, 0.5f, 2), true);
 		gun.ShotEffect = effect.Shotgun;
 		gun.headShot = headShot;
 		gun.sound = new[] { new AudioClip() };
@@ -181,6 +178,14 @@ public static class Scenes {
 		r.isKinematic = kinematic;
 		r.useGravity = false;
 		return r;
+	}
+
+	// A bullet prefab, on the layer that rays pass through, so that the gun's ray doesn't hit it.
+	static GameObject Bullet(string name, string tag, Vector3 size, bool trigger) {
+		var bullet = Engine.Prefab(Box(Make(name), tag, Vector3.zero, size, trigger));
+		Body(bullet, false);
+		bullet.layer = LayerMask.NameToLayer("Ignore Raycast");
+		return bullet;
 	}
 
 	static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
