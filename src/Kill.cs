@@ -65,12 +65,12 @@ public class Kill : MonoBehaviour {
 		Die();
 		// Man adds a kill and Archu removes one, on all three score displays.
 		if(transform.tag == "Man") {
-			Score.SendMessage("Plus");
+			if(Score != null) Score.SendMessage("Plus");
             t.Plus();
             CanvasText.Plus();
 		}
 		if(transform.tag == "Archu") {
-			Score.SendMessage("Minus");
+			if(Score != null) Score.SendMessage("Minus");
             t.Minus();
             CanvasText.Minus();
 		}
@@ -78,7 +78,7 @@ public class Kill : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider _col) {
 		// Score starts unset and is filled by passing through the Score trigger; a hit before that
-		// leaves it null.
+		// scores only on the other two displays.
 		if(_col.gameObject.tag == "Score") Score = _col.gameObject;
 	}
 }

@@ -315,4 +315,14 @@ public class GameTests {
 		Do("wait 9");
 		Assert.Null(GameObject.Find("Walker"));
 	}
+
+	[Fact]
+	public void ATargetHitBeforeTheScoreTriggerStillScoresOnTheOtherDisplays() {
+		Play();
+		GameObject.Find("Man").GetComponent<Kill>().Score = null;
+		Do("down", "wait 0.4");
+		Assert.Equal("0 Kill", GameObject.Find("Score").GetComponent<TextMesh>().text);
+		Assert.Equal(1, GameObject.Find("Score2").GetComponent<CanvasScore>().Score);
+		Assert.Equal(1, Scenes.kills.Score);
+	}
 }
