@@ -79,9 +79,9 @@ public class Gun : MonoBehaviour {
 			Reload();
 		}
 
-		// ReloadDelay stays 0 until the first reload, so this is 0/0 and gives NaN until then;
+		// ReloadDelay stays 0 until the first reload, and the bar stays empty until then;
 		// afterwards it holds the last weapon's delay.
-		ReloadBar.fillAmount = ReloadTime / ReloadDelay;
+		ReloadBar.fillAmount = ReloadDelay > 0 ? ReloadTime / ReloadDelay : 0;
 		//리로드때 흐른시간 / 리로드 딜레이 시간.
 	}
 

@@ -219,7 +219,8 @@ public class ItemManager : MonoBehaviour {
 		// 버튼에 종속시킨 이미지 위치 오브젝트 안 그 이미지를 끄지않고 끄자.
 		// 이미지 갖고있는 디폴트 오브젝트에 다시 종속시키기
 		Transform Child = invenButton[0].transform.FindChild("Image");
-		// A slot with no image makes FindChild return null, so this throws on an empty slot.
+		// An empty slot has no image to put back.
+		if (Child == null) return;
 		Child.parent = GameObject.Find("Inventory").transform;
 
 		// 이미지 끄자.
@@ -231,6 +232,7 @@ public class ItemManager : MonoBehaviour {
 		invenState[1] = -1;
 
 		Transform Child = invenButton[1].transform.FindChild("Image");
+		if (Child == null) return;
 		Child.parent = GameObject.Find("Inventory").transform;
 		Child.gameObject.SetActive(false);
 	}
@@ -240,6 +242,7 @@ public class ItemManager : MonoBehaviour {
 		invenState[2] = -1;
 
 		Transform Child = invenButton[2].transform.FindChild("Image");
+		if (Child == null) return;
 		Child.parent = GameObject.Find("Inventory").transform;
 		Child.gameObject.SetActive(false);
 	}
