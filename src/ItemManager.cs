@@ -183,9 +183,9 @@ public class ItemManager : MonoBehaviour {
 			// i번째가 _type인 아이템으로 대체.
 			invenState[i] = _type;
 			// 해당하는 아이템 이미지 첨부
-			int rock = _type * 4;
+			int firstImage = _type * 4;
 
-			for (int k = rock; k < rock + 4; k++) {
+			for (int k = firstImage; k < firstImage + 4; k++) {
 				// 기존 이미지가 켜져 있을 시 건너뜀.
 				if (allImage[k].gameObject.activeSelf) continue;
 				// 이미지 오브젝트 활성화.
