@@ -9,12 +9,12 @@ public class Kill : MonoBehaviour {
 	
 	public Rigidbody[] rig;
 
-    public CanvasScore t;
+    public CanvasScore Score2;
     public CanvasScore CanvasText;    
 	
 	void Start () {
         // The scene must hold objects named Score2 and ScoreUI or this throws.
-        t = GameObject.Find("Score2").GetComponent<CanvasScore>();
+        Score2 = GameObject.Find("Score2").GetComponent<CanvasScore>();
         CanvasText = GameObject.Find("ScoreUI").GetComponent<CanvasScore>();
         rig = gameObject.GetComponentsInChildren<Rigidbody>();	
 		// Ragdoll parts stay kinematic with colliders off until death so the animation drives the
@@ -66,12 +66,12 @@ public class Kill : MonoBehaviour {
 		// Man adds a kill and Archu removes one, on all three score displays.
 		if(transform.tag == "Man") {
 			if(Score != null) Score.SendMessage("Plus");
-            t.Plus();
+            Score2.Plus();
             CanvasText.Plus();
 		}
 		if(transform.tag == "Archu") {
 			if(Score != null) Score.SendMessage("Minus");
-            t.Minus();
+            Score2.Minus();
             CanvasText.Minus();
 		}
 	}
