@@ -159,9 +159,9 @@ public class Gun : MonoBehaviour {
 		}
 
 		//Base에 ShotSound라는 자식객체에 소리 컴포넌트 넣어놓고 생성시켜서 알아서 날라가게 조치
-		GameObject bi = Instantiate(ShotSound[0], transform.position, Quaternion.identity) as GameObject;
-		bi.name = "ShotSound";
-		Destroy(bi, 1);
+		GameObject cloneSound = Instantiate(ShotSound[0], transform.position, Quaternion.identity) as GameObject;
+		cloneSound.name = "ShotSound";
+		Destroy(cloneSound, 1);
 
 		// Releasing the button after each pistol shot makes it one shot per press, unlike the
 		// rifle.
@@ -204,18 +204,18 @@ public class Gun : MonoBehaviour {
 
 
 		}
-		GameObject bi = Instantiate(ShotSound[1], transform.position, Quaternion.identity) as GameObject;
-		bi.name = "ShotSound";
-		Destroy(bi, 1);
+		GameObject cloneSound = Instantiate(ShotSound[1], transform.position, Quaternion.identity) as GameObject;
+		cloneSound.name = "ShotSound";
+		Destroy(cloneSound, 1);
 
 		Effect.Fire();
 	}
 
 	//샷건 발사
 	void ShotgunFire () {
-		GameObject bi = Instantiate(ShotSound[2], transform.position, Quaternion.identity) as GameObject;
-		bi.name = "ShotSound";
-		Destroy(bi, 2);
+		GameObject cloneSound = Instantiate(ShotSound[2], transform.position, Quaternion.identity) as GameObject;
+		cloneSound.name = "ShotSound";
+		Destroy(cloneSound, 2);
 
 		// The shotgun hits by a physical bullet rather than a raycast; it lives 0.2 s, so with
 		// force 5000 its reach depends on the bullet's mass.
