@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 14 of shared/JOBS.md, then the rules they rest on, all in the example's scenes and
+// The game from title to ending, then the rules it rests on, all in the example's scenes and
 // driven by its typed commands. The hero looks down +z at the height of a zombie's body, and of
 // its head where the zombie stands 0.8 lower.
 public class GameTests {

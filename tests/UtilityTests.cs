@@ -5,7 +5,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 15 to 19 of shared/JOBS.md and the HeadShot marker, each on a few objects of its own.
+// The effects, the four Standard Assets utilities and the HeadShot marker, each on a few objects
+// of its own.
 public class UtilityTests {
 	static int builds;
 
